@@ -89,7 +89,7 @@ namespace Eco.Mods.TechTree
 
             var storageComponent = GetComponent<PublicStorageComponent>();
             // Sets the slot count; each of the 30 slots holds one stack under the carried
-            // restriction above.
+            // restriction below.
             storageComponent.Initialize(30);
             // Limits the 30 slots to carried items, so only goods a player carries by hand can be
             // stored here; removing this line lets any item in.
